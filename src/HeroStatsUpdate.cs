@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Label showing one hero attribute, refreshed on herostatsupdated.
+/// </summary>
+public class HeroStatsUpdate : MonoBehaviour {
+	public HeroStats.Stats stat;
+    GameObject _hero;
+
+	// Use this for initialization
+	void Start () {
+        // Needs a scene object named exactly "Hero" with a HeroStats component.
+        _hero = GameObject.Find("Hero");
+
+        EventsManager.Register("herostatsupdated", () => {
+            UpdateStats();
+        });
+
+        UpdateStats();
+    }
+
+    void UpdateStats() {
+        GetComponent<UILabel>().text = _hero.GetComponent<HeroStats>().GetStat(stat).ToString();
+    }
+
+    // Update is called once per frame
+    void Update () {
+	}
+}
