@@ -15,6 +15,8 @@ public class GameContext : MonoBehaviour {
 	public GameObject WaveText;
 	public GameObject Hero;
 	public GameObject Infos;
+	public GameObject EndMenu;
+	public GameObject DeathMenu;
 
 	void InitValues() {
 		gold = PlayerPrefs.GetInt ("game.gold");
@@ -55,6 +57,8 @@ public class GameContext : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
+		// timeScale outlives a scene reload too: a level loaded from the paused menu (ascend) starts unpaused.
+		Time.timeScale = 1;
 		InitValues ();
 		// Static state survives scene reloads, so handlers are cleared before this scene registers
 		// its own.
@@ -89,6 +93,7 @@ public class GameContext : MonoBehaviour {
 			} else {
 				PlayerPrefs.SetInt ("game.maxLevel", 0);
 			}
+			EndMenu.SetActive (true);
 		});
 
 		EventsManager.Register ("HeroDied", delegate() {
@@ -99,6 +104,7 @@ public class GameContext : MonoBehaviour {
 			Hero.GetComponent<HeroStats>().enabled = false;
 			Hero.SetActive (false);
 			Spawner.SetActive (false);
+			DeathMenu.SetActive (true);
 		});
 
 		EventsManager.Register ("pause", delegate() {

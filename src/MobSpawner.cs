@@ -29,6 +29,7 @@ public class MobSpawner : MonoBehaviour {
 	private bool _stoped;
 	private int _currentWave;
 	private int _mobsSpawned;
+	private MonsterStats _boss;
 
 	private void Start(){
 		_mobsSpawned = 0;
@@ -48,11 +49,18 @@ public class MobSpawner : MonoBehaviour {
 
 		EventsManager.Register("HeroDied", () => {
 			_stoped = true;
+			EventsManager.Trigger("hide_boss_health_bar");
 		});
 	}
 	
 	// Update is called once per frame
 	private void Update () {
+		// The boss health bar follows the boss this wave spawned while it lives.
+		if (_boss != null) {
+			EventsManager.Trigger("update_boss_health_bar", _boss.name, _boss.current_hp, _boss.max_hp);
+		} else if (_waveFinished) {
+			EventsManager.Trigger("hide_boss_health_bar");
+		}
 		if(_stoped) {
 			return;
 		}
@@ -163,6 +171,7 @@ public class MobSpawner : MonoBehaviour {
 		int bossNumber = _currentWave % bosses.Length;
 		GameObject boss = Instantiate(bosses[bossNumber], transform.position, transform.rotation) as GameObject;
 		boss.transform.parent = monsterContainer.transform;
+		_boss = boss.GetComponentInChildren<MonsterStats>();
 
 		Transform tr = boss.transform;
 		int absScale = Random.Range(0, 2) * 2 - 1;

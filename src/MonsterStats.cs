@@ -25,9 +25,10 @@ public class MonsterStats : MonoBehaviour {
 
 	/// <summary>
 	/// Level scaling: each block of five levels adds a growing step per level, e.g. level 7 adds
-	/// hpStep*5 for the first block and hpStep*2*2 for the second.
+	/// hpStep*5 for the first block and hpStep*2*2 for the second. Set in Awake, at Instantiate, so that the
+	/// stats that FromJson gives a scripted monster right after are not overwritten.
 	/// </summary>
-	void Start () {
+	void Awake () {
 		max_hp = baseHP;
 		power = basePower;
 		gold = baseGold;
@@ -52,8 +53,7 @@ public class MonsterStats : MonoBehaviour {
 		}
 		if (stats["max_hp"] != null) {
 			max_hp = stats["max_hp"].AsFloat;
-			// current_hp is set from baseHP, not from the new max_hp.
-			current_hp = baseHP;
+			current_hp = max_hp;
 		}
 		if (stats["speed"] != null) {
 			speed = stats["speed"].AsFloat;

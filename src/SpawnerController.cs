@@ -36,9 +36,9 @@ public class SpawnerController : MonoBehaviour {
 		if (_state == "loaded") {
 			StartWave();
 		}
-		// Keeps triggering waveFinished every frame while waiting with an empty container.
 		if (_state == "wait" && _container.transform.childCount == 0) {
 			EventsManager.Trigger("waveFinished");
+			_state = "finished";
 		}
 		_wave_time += Time.deltaTime;
 		// Spawn times are sorted ascending, so only the head needs checking; delta_time shifts the
