@@ -19,8 +19,7 @@ public static class Game {
 		string[] words = line.Trim ().Split (' ', 2);
 		float seconds;
 		if (words [0] == "click" && words.Length == 2) {
-			Click (words [1]);
-			Player.Frame ();
+			Player.Frame (() => Click (words [1]));
 		} else if (words [0] == "wait" && words.Length == 2 && float.TryParse (words [1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
 			Player.Run (seconds);
 		} else if (words [0] == "key" && words.Length == 2 && Enum.TryParse (words [1], out KeyCode key)) {
@@ -38,7 +37,7 @@ public static class Game {
 		return !Player.quit;
 	}
 
-	// The press of a finger on the object, in the frame that follows; NGUI delivers nothing to a disabled button.
+	// The press of a finger on the object, in a frame of its own; NGUI delivers nothing to a disabled button.
 	static void Click (string name) {
 		GameObject go = GameObject.Find (name);
 		if (go == null) {

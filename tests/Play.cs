@@ -15,10 +15,21 @@ public abstract class Play : IDisposable {
 	readonly StringWriter _output = new StringWriter ();
 	readonly TextWriter _console = Console.Out;
 
-	protected void Start (string prefs = "") {
+	// A continued save at level 0 with every stat at 1; a test adds its own keys, ";" between lines.
+	protected const string Saved = "game.newGame int 0;game.maxLevel int -1;player.strength int 1;player.dexterity int 1;"
+		+ "player.intelligence int 1;player.vitality int 1;player.luck int 1;";
+
+	// Starts the game on a save file of these lines and returns what the start printed.
+	protected string Start (string prefs = "") {
 		File.WriteAllText (_prefs, prefs.Replace (";", "\n"));
 		Console.SetOut (_output);
+		return Restart ();
+	}
+
+	protected string Restart () {
+		int mark = _output.GetStringBuilder ().Length;
 		Game.Start (_prefs);
+		return _output.ToString ().Substring (mark);
 	}
 
 	// Runs the commands and returns what they printed.
@@ -28,6 +39,14 @@ public abstract class Play : IDisposable {
 			Game.Command (command);
 		}
 		return _output.ToString ().Substring (mark);
+	}
+
+	protected static bool Shown (string name) {
+		return GameObject.Find (name) != null;
+	}
+
+	protected static string Text (string name) {
+		return GameObject.Find (name).GetComponent<UILabel> ().text;
 	}
 
 	protected static T Hero<T> () {
@@ -40,6 +59,13 @@ public abstract class Play : IDisposable {
 
 	protected static MonsterStats[] Monsters {
 		get { return GameObject.FindGameObjectsWithTag ("monster").Select (m => m.GetComponent<MonsterStats> ()).Where (s => s != null).ToArray (); }
+	}
+
+	protected bool WaitFor (Func<bool> done, float seconds = 30f) {
+		for (float t = 0f; t < seconds && !done (); t += Player.frameTime) {
+			Player.Frame ();
+		}
+		return done ();
 	}
 
 	// Presses the side of the nearest living target in the hero's range until done, for at most seconds.

@@ -61,7 +61,8 @@ namespace UnityEngine {
 			}
 		}
 
-		public static void Frame () {
+		// input, when given, is the host's touch or click: it comes after the pending Starts, before the Updates.
+		public static void Frame (Action input = null) {
 			keysDown.Clear ();
 			keysDown.UnionWith (_keysPressed);
 			_keysPressed.Clear ();
@@ -71,6 +72,9 @@ namespace UnityEngine {
 					mb.started = true;
 					Send (mb, "Start");
 				}
+			}
+			if (input != null) {
+				input ();
 			}
 			foreach (MonoBehaviour mb in behaviours) {
 				if (mb.started && Runs (mb)) {
