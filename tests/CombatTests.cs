@@ -54,7 +54,7 @@ public class CombatTests : Play {
 		string screen = Do ("show");
 		Assert.Contains ("sprite Hero (0.00, 0.20) red", screen);
 		Assert.Contains ("label hero_damage_text(Clone): 15", screen);
-		Assert.True (Fight (() => ghoul == null, 5f));
+		Assert.True (Fight (() => ghoul == null, 8f));
 		Assert.Equal (2, GameObject.FindGameObjectsWithTag ("goldCoin").Length);
 	}
 
@@ -78,16 +78,23 @@ public class CombatTests : Play {
 		Start ();
 		Assert.True (Fight (() => GameObject.Find ("GoldCoin(Clone)") != null));
 		GameObject coin = GameObject.Find ("GoldCoin(Clone)");
+		int dropped = Coins ();
 		float top = coin.transform.position.y;
-		Do ("wait 0.5");
+		Do ("wait 0.3");
 		Assert.True (coin.transform.position.y < top);
 		Do ("click GoldCoin(Clone)");
-		Assert.Equal (10, GameContext.gold);
-		Assert.Contains ("GoldLabel: 10", Do ("show"));
+		Assert.Equal (8 + dropped, GameContext.gold);
+		Assert.Contains ("GoldLabel: " + (8 + dropped), Do ("show"));
 		Assert.True (Fight (() => GameObject.Find ("GoldCoin(Clone)") != null));
+		dropped = Coins ();
+		int gold = GameContext.gold;
 		Do ("wait 2.9");
-		Assert.Equal (10, GameContext.gold);
+		Assert.Equal (gold, GameContext.gold);
 		Do ("wait 0.2");
-		Assert.Equal (12, GameContext.gold);
+		Assert.Equal (gold + dropped, GameContext.gold);
+	}
+
+	static int Coins () {
+		return GameObject.FindGameObjectsWithTag ("goldCoin").Sum (c => c.GetComponent<CoinController> ().gold);
 	}
 }

@@ -41,10 +41,6 @@ namespace UnityEngine {
 			_bools [name] = value;
 		}
 
-		public bool GetBool (string name) {
-			return _bools.TryGetValue (name, out bool value) && value;
-		}
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex) {
 			return new AnimatorStateInfo { normalizedTime = _clip == null ? 0f : _time / _clip.length };
 		}

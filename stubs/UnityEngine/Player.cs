@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine), written for this project from its callers: not Unity's code.
 // The host side: scenes registered by name, the player loop and the engine messages. One frame runs the
-// pending Starts, the Updates, the coroutines, the animators, the trigger contacts, the visibility, the
-// destroys of the frame and then a pending LoadLevel.
+// pending Starts, the host's input, the Updates, the Starts of what they made or showed, the coroutines, the
+// animators, the trigger contacts, the visibility, the destroys of the frame and then a pending LoadLevel.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -67,12 +67,7 @@ namespace UnityEngine {
 			keysDown.UnionWith (_keysPressed);
 			_keysPressed.Clear ();
 			List<MonoBehaviour> behaviours = Live<MonoBehaviour> (false);
-			foreach (MonoBehaviour mb in behaviours) {
-				if (!mb.started && Runs (mb)) {
-					mb.started = true;
-					Send (mb, "Start");
-				}
-			}
+			StartAll (behaviours);
 			if (input != null) {
 				input ();
 			}
@@ -81,6 +76,8 @@ namespace UnityEngine {
 					Send (mb, "Update");
 				}
 			}
+			// What was made or shown during the Updates starts now; its first Update is the next frame's.
+			StartAll (Live<MonoBehaviour> (false));
 			foreach (MonoBehaviour mb in behaviours) {
 				foreach (IEnumerator routine in mb.coroutines.ToArray ()) {
 					if (Runs (mb) && !routine.MoveNext ()) {
@@ -98,6 +95,15 @@ namespace UnityEngine {
 				string name = levelToLoad;
 				levelToLoad = null;
 				LoadScene (name);
+			}
+		}
+
+		static void StartAll (List<MonoBehaviour> behaviours) {
+			foreach (MonoBehaviour mb in behaviours) {
+				if (!mb.started && Runs (mb)) {
+					mb.started = true;
+					Send (mb, "Start");
+				}
 			}
 		}
 
