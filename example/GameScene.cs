@@ -67,8 +67,8 @@ public static class GameScene {
 		GameObject bird = Sprite ("Bird", forest, -0.9f, 0.4f);
 		bird.AddComponent<DirectionalMovement> ().direction = new Vector3 (0.01f, 0f, 0f);
 		DestroyAt birdEnd = bird.AddComponent<DestroyAt> ();
-		birdEnd.limit = new Vector3 (0.9f, 0f, 0f);
-		birdEnd.limitSize = new Vector3 (1f, 2f, 10f);
+		birdEnd.limit = new Vector3 (1.9f, 2f, 10f);
+		birdEnd.limitSize = new Vector3 (-1f, -2f, -10f);
 		GameObject ground = Obj ("Ground", forest, 0f, -0.3f);
 		ground.tag = "ground";
 		Box (ground, 4f, 0.1f);

@@ -68,10 +68,13 @@ public class MenuTests : Play {
 		Do ("click superpower_button");
 		Assert.True (Shown ("SuperpowerAura"));
 		Assert.Equal (10f, Hero<HeroAdvancedStats> ().GetAdvancedStats ("power"));
-		Assert.Equal ("29", Text ("tornado_text"));
-		Restart ();
+		Do ("wait 4");
 		Assert.Equal (5f, Hero<HeroAdvancedStats> ().GetAdvancedStats ("power"));
-		Assert.Equal ("29", Text ("tornado_text"));
+		Assert.False (Shown ("SuperpowerAura"));
+		Restart ();
+		Assert.Equal ("25", Text ("tornado_text"));
+		Do ("wait 26");
+		Assert.False (Shown ("tornado_text"));
 	}
 
 	[Fact]
@@ -108,6 +111,9 @@ public class MenuTests : Play {
 
 	[Fact]
 	public void AscendingGivesTheRewardsOfTheBestLevelToANewGame () {
+		Start ();
+		Do ("click menu_button", "click ascend_button");
+		Assert.Equal ("0", Text ("ascend_gold"));
 		Start (Saved + "game.maxLevel int 5;game.gold int 100;game.soul int 3;player.strength int 9;game.currentLevel int 6");
 		Do ("click menu_button", "click ascend_button", "wait 0.5");
 		Assert.Equal ("60", Text ("ascend_gold"));

@@ -95,6 +95,7 @@ public class WaveTests : Play {
 		Assert.True (Fight (() => Text ("bar/hp") != "40"));
 		Do ("wait 0.4");
 		MonsterStats ogre = GameObject.Find ("Ogre").GetComponent<MonsterStats> ();
+		Assert.True (Mathf.Abs (ogre.transform.position.x) < 0.3f);
 		Assert.Equal (ogre.current_hp.ToString (), Text ("bar/hp"));
 		Assert.Equal (ogre.current_hp / 40f, GameObject.Find ("bar").transform.localScale.x, 3);
 		Assert.True (Fight (Ended));
