@@ -140,6 +140,7 @@ public static class GameScene {
 		ShowMenu showMenu = Button<ShowMenu> ("menu_button", ui);
 		showMenu.menuBackground = Widget<UISprite> ("MenuBackground", ui);
 		showMenu.target = Obj ("Menu", ui);
+		Label ("menu_text", showMenu.target, "PAUSED");
 		GameObject stats = Obj ("StatsPanel", ui, 0f, 0f, false);
 		GameObject passivesPanel = Obj ("PassivesPanel", ui, 0f, 0f, false);
 		GameObject ascendBackground = Widget<UISprite> ("AscendBackground", ui, false);

@@ -106,7 +106,7 @@ public class HeroAdvancedStats : MonoBehaviour {
 		float power = DEFAULT_POWER + POWER_PER_STR * (_stats.strength - 1);
 		power += _passives.GetPassiveValue("attack_power");
 		// The percent passive applies after the flat bonus.
-		power *= 1 + _passives.GetPassiveValue("power_percent")/100;
+		power *= 1 + _passives.GetPassiveValue("power_percent")/100f;
 		// The superpower skill doubles power after all other bonuses.
 		if(superpowerSkill) {
 			power *= SUPERPOWER_MULTIPLIER;
@@ -119,14 +119,14 @@ public class HeroAdvancedStats : MonoBehaviour {
 		float hp = DEFAULT_HP + HP_PER_STR * (_stats.strength - 1) + HP_PER_VIT * (_stats.vitality - 1);
 		hp += _passives.GetPassiveValue ("health_point");
 		// The percent passive applies after the flat bonuses.
-		hp *= 1 + _passives.GetPassiveValue ("life_percent") / 100;
+		hp *= 1 + _passives.GetPassiveValue ("life_percent") / 100f;
 		return hp;
 	}
 
 	public float GetRegen ()
 	{
 		float reg = DEFAULT_REGEN + REGEN_PER_VIT * (_stats.vitality - 1);
-		reg *= 1 + _passives.GetPassiveValue ("regeneration") / 100;
+		reg *= 1 + _passives.GetPassiveValue ("regeneration") / 100f;
 		return reg;
 	}
 
@@ -170,7 +170,7 @@ public class HeroAdvancedStats : MonoBehaviour {
 
 	public float GetStunTime ()
 	{
-		return DEFAULT_STUN_TIME * (1 + _passives.GetPassiveValue("stun_duration") / 100);
+		return DEFAULT_STUN_TIME * (1 + _passives.GetPassiveValue("stun_duration") / 100f);
 	}
 
 	public float GetGoldModifier ()
@@ -195,7 +195,7 @@ public class HeroAdvancedStats : MonoBehaviour {
 
 	public float GetTornadoDuration ()
 	{
-		return DEFAULT_TORNADO_DURATION * (1 + _passives.GetPassiveValue ("tornado_duration") / 100);
+		return DEFAULT_TORNADO_DURATION * (1 + _passives.GetPassiveValue ("tornado_duration") / 100f);
 	}
 
 	public float GetTornadoCooldown ()
@@ -205,7 +205,7 @@ public class HeroAdvancedStats : MonoBehaviour {
 
 	public float GetSuperPowerDuration ()
 	{
-		return DEFAULT_SUPERPOWER_DURATION * (1 + _passives.GetPassiveValue ("superpower_duration") / 100);
+		return DEFAULT_SUPERPOWER_DURATION * (1 + _passives.GetPassiveValue ("superpower_duration") / 100f);
 	}
 
 	public float GetSuperPowerCooldown ()
@@ -215,7 +215,7 @@ public class HeroAdvancedStats : MonoBehaviour {
 
 	public float GetInvulnerabilityDuration ()
 	{
-		return DEFAULT_INVULNERABILITY_DURATION * (1 + _passives.GetPassiveValue ("invulnerability_duration") / 100);
+		return DEFAULT_INVULNERABILITY_DURATION * (1 + _passives.GetPassiveValue ("invulnerability_duration") / 100f);
 	}
 
 	public float GetInvulnerabilityCooldown ()

@@ -22,4 +22,15 @@ public class RulesTests : Play {
 		MonsterStats ghoul = Monsters.Single ();
 		Assert.Equal (new [] { 54f, 78f, 7f }, new [] { ghoul.max_hp, ghoul.power, ghoul.gold });
 	}
+
+	[Fact]
+	public void PercentPassivesRaiseTheStatsTheyName () {
+		Start (Saved + "player.vitality int 3;attack_power int 1;power_percent int 2;life_percent int 2;regeneration int 1;stun_duration int 1;tornado_duration int 1");
+		HeroAdvancedStats stats = Hero<HeroAdvancedStats> ();
+		Assert.Equal (8.8f, stats.GetAdvancedStats ("power"), 3);
+		Assert.Equal (121f, stats.GetAdvancedStats ("max_hp"), 3);
+		Assert.Equal (1.1f, stats.GetAdvancedStats ("regen"), 3);
+		Assert.Equal (1.3f, stats.GetAdvancedStats ("stun_time"), 3);
+		Assert.Equal (2.2f, stats.GetAdvancedStats ("tornado_duration"), 3);
+	}
 }
