@@ -71,7 +71,10 @@ public class WaveTests : Play {
 	}
 
 	[Fact]
-	public void TheHeroDiesBackToAMultipleOfFiveAndRestarts () {
+	public void TheHeroStandingStillDiesBackToAMultipleOfFiveAndRestarts () {
+		Start ();
+		Assert.True (WaitFor (Ended, 60f));
+		Assert.True (Shown ("DeathPanel"));
 		Start (Saved + "game.currentLevel int 7");
 		Assert.True (WaitFor (Ended, 60f));
 		Assert.True (Shown ("DeathPanel"));

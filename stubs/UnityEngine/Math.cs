@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine), written for this project from its callers: not Unity's code.
 // Vector3, Quaternion, Color, Bounds, Mathf and Random.
 using System;
-using System.Globalization;
 
 namespace UnityEngine {
 	public struct Vector3 {
@@ -13,10 +12,6 @@ namespace UnityEngine {
 			this.x = x;
 			this.y = y;
 			this.z = z;
-		}
-
-		public static Vector3 zero {
-			get { return new Vector3 (0, 0, 0); }
 		}
 
 		public static Vector3 one {
@@ -94,10 +89,6 @@ namespace UnityEngine {
 		public static Vector3 Max (Vector3 a, Vector3 b) {
 			return new Vector3 (Mathf.Max (a.x, b.x), Mathf.Max (a.y, b.y), Mathf.Max (a.z, b.z));
 		}
-
-		public override string ToString () {
-			return string.Format (CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
-		}
 	}
 
 	public struct Quaternion {
@@ -173,10 +164,6 @@ namespace UnityEngine {
 
 		public static Color white {
 			get { return new Color (1, 1, 1, 1); }
-		}
-
-		public override string ToString () {
-			return string.Format (CultureInfo.InvariantCulture, "RGBA({0:F2}, {1:F2}, {2:F2}, {3:F2})", r, g, b, a);
 		}
 	}
 

@@ -51,10 +51,6 @@ namespace UnityEngine {
 		public override int GetHashCode () {
 			return base.GetHashCode ();
 		}
-
-		public override string ToString () {
-			return name;
-		}
 	}
 
 	public sealed class GameObject : Object {
