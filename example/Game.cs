@@ -42,7 +42,7 @@ public static class Game {
 		GameObject go = GameObject.Find (name);
 		if (go == null) {
 			Console.WriteLine ("no " + name + " on the screen");
-		} else if (go.GetComponent<UIButton> () != null && !go.GetComponent<UIButton> ().isEnabled) {
+		} else if (Disabled (go)) {
 			Console.WriteLine (name + " is disabled");
 		} else {
 			go.SendMessage ("OnPress", true);
@@ -50,6 +50,11 @@ public static class Game {
 			go.SendMessage ("OnPress", false);
 			go.SendMessage ("OnMouseDown");
 		}
+	}
+
+	static bool Disabled (GameObject go) {
+		UIButton button = go.GetComponent<UIButton> ();
+		return button != null && !button.isEnabled;
 	}
 
 	// The screen as text: the labels that can be seen, the disabled buttons and the sprites in the world.
@@ -61,7 +66,7 @@ public static class Game {
 		if (label != null && label.color.a > 0f && label.text != "" && Mathf.Abs (go.transform.position.x) < 1000f) {
 			Console.WriteLine ("label " + go.name + ": " + label.text.Replace ("\n", " "));
 		}
-		if (go.GetComponent<UIButton> () != null && !go.GetComponent<UIButton> ().isEnabled) {
+		if (Disabled (go)) {
 			Console.WriteLine ("button " + go.name + ": disabled");
 		}
 		SpriteRenderer sprite = go.GetComponent<SpriteRenderer> ();
