@@ -28,7 +28,7 @@ public class CoinController : MonoBehaviour {
 	void Update () {
 		_time += Time.deltaTime;
 		// The coin is collected automatically after 3 seconds, whether or not it has landed.
-		if (_time >= _autoPickTime) {
+		if (_time >= _autoPickTime && !_destroyed) {
 			ToGold ();
 			return;
 		}
@@ -47,8 +47,8 @@ public class CoinController : MonoBehaviour {
 		EventsManager.Trigger ("spawn_text", "gold_text", transform.position, gold.ToString ());
 		EventsManager.Trigger ("gold_update", gold);
 		Destroy (gameObject);
-		// The flag stops the still-registered waveFinished handler from collecting this coin
-		// again.
+		// The flag stops the still-registered waveFinished handler and the automatic pick-up from
+		// collecting this coin again.
 		_destroyed = true;
 	}
 

@@ -61,7 +61,7 @@ public class MonsterController : MonoBehaviour {
 
 		step = _knocked_speed * Time.deltaTime;
 		// Knockback moves at a fixed speed; the stun only starts once the target point is reached.
-		if (transform.position != _knocked_target && _state == "knocked") {
+		if (_state == "knocked") {
 			transform.position = Vector3.MoveTowards(transform.position, _knocked_target, step);
 			if (transform.position == _knocked_target) {
 				_stunTime = _hero.GetComponent<HeroAdvancedStats>().GetAdvancedStats("stun_time");
@@ -105,6 +105,7 @@ public class MonsterController : MonoBehaviour {
 		_health_bar.transform.localScale = new Vector3(_hb_size.x * l, _hb_size.y, _hb_size.z);
 		if (_stats.current_hp <= 0) {
 			StopMoving();
+			_state = "dead";
 			_anim.SetTrigger ("Death");
 			return ;
 		}

@@ -36,7 +36,7 @@ public class SkeletonArcherController : MonsterController {
 
 		arrow.GetComponent<SkeletonArrowBehaviour>().power = _stats.power;
 		arrow.GetComponent<SkeletonArrowBehaviour>().speed = arrowSpeed;
-		// Arrow is parented to the grandparent so it outlives its group.
-		arrow.transform.parent = transform.parent.parent; 
+		// Arrow goes into the monsters' container so it outlives its group and goes with the monsters.
+		arrow.transform.parent = GameObject.Find("Monsters_container").transform;
 	}
 }

@@ -56,6 +56,14 @@ public class CombatTests : Play {
 		Assert.Contains ("label hero_damage_text(Clone): 15", screen);
 		Assert.True (Fight (() => ghoul == null, 8f));
 		Assert.Equal (2, GameObject.FindGameObjectsWithTag ("goldCoin").Length);
+		// Killed while stunned, the archer still dies into its coins.
+		Start (Saved + "game.currentLevel int 3;player.strength int 6");
+		GameObject archer = null;
+		WaitFor (() => (archer = GameObject.Find ("SkeletonArcher(Clone)")) != null);
+		string side = archer.transform.position.x < 0 ? "click left_side" : "click right_side";
+		Do (side, "wait 0.87", side);
+		Assert.True (WaitFor (() => archer == null, 3f));
+		Assert.Equal (3, Coins ());
 	}
 
 	[Fact]
@@ -71,6 +79,10 @@ public class CombatTests : Play {
 		Do (archer.transform.position.x < 0 ? "click left_side" : "click right_side", "wait 0.2");
 		Assert.True (arrow == null);
 		Assert.Equal (88f, HeroHp);
+		// Hit again on its knock point, it is stunned again, then walks back and shoots.
+		Do (archer.transform.position.x < 0 ? "click left_side" : "click right_side", "wait 0.3");
+		Assert.True (WaitFor (() => archer.GetComponent<Animator> ().currentClip == "Attack", 3f));
+		Assert.Equal (0.42f, Mathf.Abs (archer.transform.position.x), 3);
 	}
 
 	[Fact]
@@ -85,13 +97,30 @@ public class CombatTests : Play {
 		Do ("click GoldCoin(Clone)");
 		Assert.Equal (8 + dropped, GameContext.gold);
 		Assert.Contains ("GoldLabel: " + (8 + dropped), Do ("show"));
-		Assert.True (Fight (() => GameObject.Find ("GoldCoin(Clone)") != null));
-		dropped = Coins ();
+		dropped = Drop ();
 		int gold = GameContext.gold;
-		Do ("wait 2.9");
-		Assert.Equal (gold, GameContext.gold);
-		Do ("wait 0.2");
+		int frames = 0;
+		while (GameContext.gold == gold) {
+			Player.Frame ();
+			frames++;
+		}
+		Assert.Equal (3f, frames * Player.frameTime, 1);
 		Assert.Equal (gold + dropped, GameContext.gold);
+		// A click in the frame that the coins' own timer ends counts them once.
+		dropped = Drop ();
+		gold = GameContext.gold;
+		for (int i = 1; i < frames; i++) {
+			Player.Frame ();
+		}
+		Do ("click GoldCoin(Clone)");
+		Assert.Equal (gold + dropped, GameContext.gold);
+	}
+
+	// Fights until a monster dies, then waits for the frame of its coins; returns their gold.
+	int Drop () {
+		Assert.True (Fight (() => Monsters.Any (m => m.current_hp <= 0)));
+		Assert.True (WaitFor (() => GameObject.Find ("GoldCoin(Clone)") != null, 1f));
+		return Coins ();
 	}
 
 	static int Coins () {

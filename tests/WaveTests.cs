@@ -75,7 +75,8 @@ public class WaveTests : Play {
 		Start ();
 		Assert.True (WaitFor (Ended, 60f));
 		Assert.True (Shown ("DeathPanel"));
-		Start (Saved + "game.currentLevel int 7");
+		// The hero dies with an arrow in flight: the arrow goes with the monsters.
+		Start (Saved + "game.currentLevel int 9");
 		Assert.True (WaitFor (Ended, 60f));
 		Assert.True (Shown ("DeathPanel"));
 		Assert.Equal (5, PlayerPrefs.GetInt ("game.currentLevel"));
