@@ -76,11 +76,12 @@ public class CombatTests : Play {
 		GameObject arrow = null;
 		Assert.True (WaitFor (() => (arrow = GameObject.Find ("Arrow(Clone)")) != null && Mathf.Abs (arrow.transform.position.x) < 0.29f));
 		Assert.Equal (0.2f, arrow.transform.position.y, 3);
-		Do (archer.transform.position.x < 0 ? "click left_side" : "click right_side", "wait 0.2");
+		string side = archer.transform.position.x < 0 ? "click left_side" : "click right_side";
+		Do (side, "wait 0.2");
 		Assert.True (arrow == null);
 		Assert.Equal (88f, HeroHp);
 		// Hit again on its knock point, it is stunned again, then walks back and shoots.
-		Do (archer.transform.position.x < 0 ? "click left_side" : "click right_side", "wait 0.3");
+		Do (side, "wait 0.3");
 		Assert.True (WaitFor (() => archer.GetComponent<Animator> ().currentClip == "Attack", 3f));
 		Assert.Equal (0.42f, Mathf.Abs (archer.transform.position.x), 3);
 	}
@@ -100,7 +101,7 @@ public class CombatTests : Play {
 		dropped = Drop ();
 		int gold = GameContext.gold;
 		int frames = 0;
-		while (GameContext.gold == gold) {
+		while (GameContext.gold == gold && frames < 120) {
 			Player.Frame ();
 			frames++;
 		}
