@@ -9,7 +9,7 @@ public class AddHeroStats : MonoBehaviour {
 	private bool _init = false;
 
 	void Start () {
-		_hero = GameObject.Find("Hero");
+		_hero = FindObjectOfType<GameContext>().Hero;
 		_costComponent = costObject.GetComponent<UpdateCost> ();
 		_costComponent.ChangeCost (GetCost ());
 		// Affordability is rechecked on every gold change. The amount passed with the event is

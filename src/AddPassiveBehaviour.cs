@@ -10,7 +10,7 @@ public class AddPassiveBehaviour : MonoBehaviour {
 	private bool _init = false;
 
 	void Start () {
-		_hero = GameObject.Find ("Hero");
+		_hero = FindObjectOfType<GameContext> ().Hero;
         _costObj = GameObject.Find("AddPassiveButton/SoulAmount");
         UpdatePassivesList();
         EventsManager.Register<int>("SoulUpdate", delegate (int value) { UpdateButton(); });

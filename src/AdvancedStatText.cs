@@ -10,7 +10,7 @@ public class AdvancedStatText : MonoBehaviour {
 		// The label's original text is kept as a template, and "##" is replaced by the stat shown
 		// to one decimal.
 		_text = GetComponent<UILabel> ().text;
-		stats = GameObject.Find("Hero").GetComponent<HeroAdvancedStats>();
+		stats = FindObjectOfType<GameContext>().Hero.GetComponent<HeroAdvancedStats>();
 		EventsManager.Register ("herostatsupdated", UpdateText);
 		// Asks the hero to recompute so the label is filled right away.
 		EventsManager.Trigger ("updateherostats");

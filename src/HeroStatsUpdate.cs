@@ -9,8 +9,8 @@ public class HeroStatsUpdate : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // Needs a scene object named exactly "Hero" with a HeroStats component.
-        _hero = GameObject.Find("Hero");
+        // The hero held by the GameContext: a search by name misses it while it is off after a death.
+        _hero = FindObjectOfType<GameContext>().Hero;
 
         EventsManager.Register("herostatsupdated", () => {
             UpdateStats();

@@ -12,7 +12,7 @@ public class UpgradePassive : MonoBehaviour {
 
 	private void Start () {
 		_init = true;
-		_hero = GameObject.Find("Hero");
+		_hero = FindObjectOfType<GameContext>().Hero;
 		_costComponent = costObject.GetComponent<UpdateCost>();
 		EventsManager.Register<int>("SoulUpdate", delegate(int value) {
 			UpdateButton();

@@ -76,10 +76,17 @@ public class WaveTests : Play {
 		Assert.True (WaitFor (Ended, 60f));
 		Assert.True (Shown ("DeathPanel"));
 		// The hero dies with an arrow in flight: the arrow goes with the monsters.
-		Start (Saved + "game.currentLevel int 9");
+		Start (Saved + "game.currentLevel int 9;game.gold int 10");
 		Assert.True (WaitFor (Ended, 60f));
 		Assert.True (Shown ("DeathPanel"));
 		Assert.Equal (5, PlayerPrefs.GetInt ("game.currentLevel"));
+		// The panels first opened after the death still find the hero, now off.
+		Do ("click menu_button", "click stats_button", "click add_strength");
+		Assert.Equal ("2", Text ("strength_value"));
+		Assert.Equal (2, PlayerPrefs.GetInt ("player.strength"));
+		Do ("click passives_button");
+		Assert.Equal ("5", Text ("AddPassiveButton/SoulAmount"));
+		Do ("click menu_button");
 		Do ("wait 0.1");
 		Assert.False (Shown ("Hero") || Shown ("Spawner") || Shown ("Monsters_container"));
 		Assert.Empty (GameObject.FindGameObjectsWithTag ("monster"));
