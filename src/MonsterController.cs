@@ -125,7 +125,7 @@ public class MonsterController : MonoBehaviour {
 
 	/// <summary>
 	/// Splits the gold into the largest coin count up to 5 that divides it evenly, e.g. 12 gold
-	/// gives 4 coins of 3, 7 gold gives 7 coins of 1.
+	/// gives 4 coins of 3, 7 gold gives 1 coin of 7.
 	/// </summary>
 	public void Death() {
 		GameObject group = GameObject.Find ("Gold_container");
