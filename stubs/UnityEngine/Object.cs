@@ -29,13 +29,13 @@ namespace UnityEngine {
 			return Player.Instantiate ((GameObject) original, position, rotation);
 		}
 
-		// A destroyed object equals null, as in Unity.
 		// The first on an active object.
 		public static T FindObjectOfType<T> () where T : Component {
 			GameObject found = Player.objects.Find (go => go.activeInHierarchy && go.GetComponent<T> () != null);
 			return found == null ? null : found.GetComponent<T> ();
 		}
 
+		// A destroyed object equals null, as in Unity.
 		public static bool operator == (Object a, Object b) {
 			bool aNull = a is null || a.destroyed;
 			bool bNull = b is null || b.destroyed;
