@@ -14,18 +14,18 @@ public class AttackLeft : MonoBehaviour {
 
 	void OnClick() {
 		//hide both buttons
-		GameObject o = GameObject.Find ("attack_right_button");
+		GameObject rightButton = GameObject.Find ("attack_right_button");
 		// Hides both attack buttons by setting every widget's alpha to zero. The objects stay
 		// active.
-		UIWidget[] widgets = o.GetComponentsInChildren<UIWidget>();
+		UIWidget[] widgets = rightButton.GetComponentsInChildren<UIWidget>();
 		foreach (UIWidget w in widgets) {
 			Color c = w.color;
 			c.a = 0f;
 			w.color = c;
 		}
 
-		GameObject o2 = GameObject.Find ("attack_left_button");
-		UIWidget[] widgets2 = o2.GetComponentsInChildren<UIWidget>();
+		GameObject leftButton = GameObject.Find ("attack_left_button");
+		UIWidget[] widgets2 = leftButton.GetComponentsInChildren<UIWidget>();
 		foreach (UIWidget w in widgets2) {
 			Color c = w.color;
 			c.a = 0f;

@@ -46,12 +46,12 @@ public class HeroController : MonoBehaviour {
 
         EventsManager.Register("attackleft", AttackLeft);
         EventsManager.Register("attackright", AttackRight);
-        EventsManager.Register<float, GameObject>("DamageHero", (float hp, GameObject source) => {
+        EventsManager.Register<float, GameObject>("DamageHero", (float damage, GameObject source) => {
             if (this._invulnerability) {
                 return;
             }
 
-            TakeDamage(hp, source);
+            TakeDamage(damage, source);
         });
 
         EventsManager.Register("tornadoSkill", () => {
@@ -257,7 +257,7 @@ public class HeroController : MonoBehaviour {
         }
     }
 
-    void TakeDamage(float hp, GameObject source) {
+    void TakeDamage(float damage, GameObject source) {
         float rnd = UnityEngine.Random.Range(0f, 1f);
         // A successful evade skips reflection, the red flash and the hp loss.
         if (rnd <= this._stats.GetAdvancedStats("evasion") / 100f) {
@@ -267,7 +267,7 @@ public class HeroController : MonoBehaviour {
 
         // Reflection
         if (source.GetComponent<MonsterController>() != null) {
-            float reflect_dmg = hp * this._stats.GetAdvancedStats("reflect") / 100f;
+            float reflect_dmg = damage * this._stats.GetAdvancedStats("reflect") / 100f;
             // Reflection below 1 point is skipped: 4 damage with 20% reflect gives 0.8, so nothing
             // is dealt.
             if (reflect_dmg >= 1) {
@@ -276,13 +276,13 @@ public class HeroController : MonoBehaviour {
             }
         }
 
-        EventsManager.Trigger("spawn_text", "hero_damage_text", this.transform.position + new Vector3(0, 0.15f, 0), ((int)hp).ToString());
+        EventsManager.Trigger("spawn_text", "hero_damage_text", this.transform.position + new Vector3(0, 0.15f, 0), ((int)damage).ToString());
 
         gameObject.GetComponent<SpriteRenderer>().color = damaged_color;
         // Starts the flash countdown; -1 marks the timer as idle in Update.
         this._restoreColorTimer = this._restoreColorTime;
 
-        GetComponent<HeroAdvancedStats>().advancedStats["current_hp"] -= hp;
+        GetComponent<HeroAdvancedStats>().advancedStats["current_hp"] -= damage;
         // Hp is clamped at zero and HeroDied fires on every hit that lands while hp is at or below
         // zero.
         if (GetComponent<HeroAdvancedStats>().advancedStats["current_hp"] <= 0) {

@@ -112,14 +112,14 @@ public class MobSpawner : MonoBehaviour {
 			int direction = Random.Range (0, 2) * 2 - 1;
 			// Group size grows with groups already spawned, so early groups stay small even with a
 			// large maxMobPerGroup.
-			int level = Mathf.Min (_mobsSpawned + 1, Random.Range (1, maxMobPerGroup + 1));
+			int groupSize = Mathf.Min (_mobsSpawned + 1, Random.Range (1, maxMobPerGroup + 1));
 			float[] total_delay = new float[2];
 			total_delay [0] = total_delay [1] = 0;
-			for (int i = 0; i < level; ++i) {
+			for (int i = 0; i < groupSize; ++i) {
 				// Mob pool widens over each block of five waves and is capped at the first four
 				// prefabs.
-				int currentWave = Mathf.Min (_currentWave % 5 + 1, 4);
-				int mobIndex = Random.Range (0, currentWave);
+				int mobKinds = Mathf.Min (_currentWave % 5 + 1, 4);
+				int mobIndex = Random.Range (0, mobKinds);
 				GameObject currentMob = Instantiate (mobs [mobIndex]) as GameObject;
 				currentMob.transform.parent = group.transform;
 				currentMob.transform.position = new Vector3 (currentMob.transform.position.x * direction, currentMob.transform.position.y, currentMob.transform.position.z);
@@ -152,8 +152,8 @@ public class MobSpawner : MonoBehaviour {
 		group.transform.parent = monsterContainer.transform;
 
 		Transform tr = group.transform;
-		int absScale = Random.Range(0, 2) * 2 - 1;
-		group.transform.localScale = new Vector3(tr.localScale.x * absScale, tr.localScale.y, tr.localScale.z); 
+		int scaleSign = Random.Range(0, 2) * 2 - 1;
+		group.transform.localScale = new Vector3(tr.localScale.x * scaleSign, tr.localScale.y, tr.localScale.z); 
 
 		float groupSpawnDuration = group.GetComponent<MobGroup>().GetSpawnDuration();
 		// A group's own spawn duration is charged against the timer, so the next group waits for
@@ -174,7 +174,7 @@ public class MobSpawner : MonoBehaviour {
 		_boss = boss.GetComponentInChildren<MonsterStats>();
 
 		Transform tr = boss.transform;
-		int absScale = Random.Range(0, 2) * 2 - 1;
-		boss.transform.localScale = new Vector3(tr.localScale.x * absScale, tr.localScale.y, tr.localScale.z); 
+		int scaleSign = Random.Range(0, 2) * 2 - 1;
+		boss.transform.localScale = new Vector3(tr.localScale.x * scaleSign, tr.localScale.y, tr.localScale.z); 
 	}
 }

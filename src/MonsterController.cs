@@ -114,12 +114,12 @@ public class MonsterController : MonoBehaviour {
 			if (_state != "knocked")
 				_anim.SetTrigger ("Attacked");
 			_state = "knocked";
-			float floatCorrection = _hero.GetComponent<HeroAdvancedStats>().GetAdvancedStats("knockback");
+			float knockbackX = _hero.GetComponent<HeroAdvancedStats>().GetAdvancedStats("knockback");
 			if (transform.position.x < 0)
-				floatCorrection *= -1;
+				knockbackX *= -1;
 			// Knockback target is an absolute x on the monster's side, not an offset from its
 			// position.
-			_knocked_target = new Vector3(floatCorrection, transform.position.y, transform.position.z);
+			_knocked_target = new Vector3(knockbackX, transform.position.y, transform.position.z);
 		}
 	}
 
@@ -128,7 +128,7 @@ public class MonsterController : MonoBehaviour {
 	/// gives 4 coins of 3, 7 gold gives 1 coin of 7.
 	/// </summary>
 	public void Death() {
-		GameObject group = GameObject.Find ("Gold_container");
+		GameObject container = GameObject.Find ("Gold_container");
 		// gold_drop is a percentage, so 50 turns 10 gold into 15.
 		int gold = (int)(_stats.gold * (1f+ (_hero.GetComponent<HeroAdvancedStats>().GetAdvancedStats("gold_drop") / 100f)));
 		int totalGold = gold;
@@ -139,9 +139,9 @@ public class MonsterController : MonoBehaviour {
 				--coinsCount;
 			goldPerCoins = gold / coinsCount;
 			for (int i = 0; i < coinsCount; ++i){
-				GameObject goldQuantity = Instantiate (gold_object, transform.position, transform.rotation) as GameObject;
-				goldQuantity.transform.parent = group.transform;
-				goldQuantity.GetComponent<CoinController>().gold = goldPerCoins;
+				GameObject coin = Instantiate (gold_object, transform.position, transform.rotation) as GameObject;
+				coin.transform.parent = container.transform;
+				coin.GetComponent<CoinController>().gold = goldPerCoins;
 			}
 		}
 		Destroy (gameObject);

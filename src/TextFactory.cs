@@ -21,15 +21,15 @@ public class TextFactory : MonoBehaviour {
 	}
 
 	private void SpawnText(string name, Vector3 position, string text) {
-		GameObject monster = textObj[0];
+		GameObject prefab = textObj[0];
 		foreach (GameObject m in textObj) {
 			if (m.name == name) {
-				monster = m;
+				prefab = m;
 				break ;
 			}
 		}
 		GameObject t;
-		t = Instantiate(monster, position, transform.rotation) as GameObject;
+		t = Instantiate(prefab, position, transform.rotation) as GameObject;
 		
 		// Container scale is reset before parenting so the label keeps unit scale.
 		_container.transform.localScale = new Vector3(1f, 1f, 1f);
