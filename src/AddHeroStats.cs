@@ -35,7 +35,7 @@ public class AddHeroStats : MonoBehaviour {
 	}
 
 	void UpdateButton() {
-		double cost = _costComponent.cost;
+		int cost = _costComponent.cost;
 		if (GameContext.gold < cost) {
 			gameObject.GetComponent<UIButton> ().isEnabled = false;
 		}
@@ -47,7 +47,7 @@ public class AddHeroStats : MonoBehaviour {
 	int GetCost() {
 		// Each 10 points of the stat add 5 gold to the price. For example, a stat of 20 costs 10 +
 		// 20/10*5 = 20 gold.
-		return (int)(10 + _hero.GetComponent<HeroStats> ().GetStat (stat) / 10 * 5);
+		return 10 + _hero.GetComponent<HeroStats> ().GetStat (stat) / 10 * 5;
 	}
 
 	void OnClick() {

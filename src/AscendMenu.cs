@@ -20,10 +20,10 @@ public class AscendMenu : MonoBehaviour {
 			// The per-level gain rises by 1 every 5 levels. With maxlevel 5, gold is 10+5*10 = 60
 			// and soul is 1+5 = 6, then 6*(1+5/150) truncates to 6.
 			for (int i = 0; i < maxlevel; i++) {
-                goldReward += 10 + (int)(i/5);
-				soulReward += 1 + (int)(i/5);
+                goldReward += 10 + i/5;
+				soulReward += 1 + i/5;
 			}
-			soulReward = (int)(soulReward * (1+maxlevel/(float)150));
+			soulReward = (int)(soulReward * (1+maxlevel/150f));
 		}
 		goldRewardText.GetComponent<UILabel> ().text = goldReward.ToString ();
 		soulRewardText.GetComponent<UILabel> ().text = soulReward.ToString ();

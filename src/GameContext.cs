@@ -135,7 +135,6 @@ public class GameContext : MonoBehaviour {
 				}
 				int nbPassives = 0;
 				var passives = Hero.GetComponent<HeroPassives>().passives;
-				var restrictions = Hero.GetComponent<HeroPassives>().GetPassivesRestriction();
 				foreach (KeyValuePair<string, int> kv in passives) {
 					if(kv.Value > 0) {
 						nbPassives++;

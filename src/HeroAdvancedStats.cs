@@ -189,8 +189,7 @@ public class HeroAdvancedStats : MonoBehaviour {
 	{
 		// Reduction fraction capped at 0.75. Intelligence 1 gives 0; intelligence 101 gives
 		// 0.19*0.75 = 0.1425, so the tornado cooldown becomes 25.7 seconds.
-		float tempCD = (1 - Mathf.Pow (1 - (_stats.intelligence - 1) / 1000f , 2)) * (CD_LIMIT / 100f);
-		return tempCD;
+		return (1 - Mathf.Pow (1 - (_stats.intelligence - 1) / 1000f , 2)) * (CD_LIMIT / 100f);
 	}
 
 	public float GetTornadoDuration ()

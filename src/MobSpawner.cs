@@ -41,7 +41,7 @@ public class MobSpawner : MonoBehaviour {
 		_timer = 0;
 		// Interval moves linearly from start to final and clamps once the wave reaches
 		// finalSpawnIntervalAtWave, e.g. 2 to 1 over 10 waves gives 1.5 at wave 5.
-		_spawnInterval = Mathf.Lerp(startSpawnInterval, finalSpawnInterval, Mathf.Min((float) _currentWave / (float)finalSpawnIntervalAtWave, 1f));
+		_spawnInterval = Mathf.Lerp(startSpawnInterval, finalSpawnInterval, Mathf.Min((float) _currentWave / finalSpawnIntervalAtWave, 1f));
 		_spawnTimer = _spawnInterval;
 
 		print ("wave: " + wave);

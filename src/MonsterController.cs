@@ -131,8 +131,7 @@ public class MonsterController : MonoBehaviour {
 		GameObject container = GameObject.Find ("Gold_container");
 		// gold_drop is a percentage, so 50 turns 10 gold into 15.
 		int gold = (int)(_stats.gold * (1f+ (_hero.GetComponent<HeroAdvancedStats>().GetAdvancedStats("gold_drop") / 100f)));
-		int totalGold = gold;
-		if (totalGold > 0){
+		if (gold > 0){
 			int coinsCount = 5;
 			int goldPerCoins = 1;
 			while (coinsCount > 1 && gold % coinsCount != 0)

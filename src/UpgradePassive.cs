@@ -43,7 +43,7 @@ public class UpgradePassive : MonoBehaviour {
 			_costComponent.ChangeCost(GetCost());
 		else
 			_costComponent.ChangeCost(-1);
-		double cost = _costComponent.cost;
+		int cost = _costComponent.cost;
 		if (GameContext.soul < cost || cost == -1) {
 			gameObject.GetComponent<UIButton>().isEnabled = false;
 		}
